@@ -1,3 +1,4 @@
+using Assets.Scripts.Movement;
 using UnityEngine;
 
 namespace Example
@@ -18,14 +19,14 @@ namespace Example
             // Spawned players stand up to 5 further along x and z each play; the home players stand
             // clear of the away players in front of them, as the camera behind the goal sees them.
             Player("HalfForward", "teammate", new Vector3(50, 0.01f, 55));
-            Player("teammate0", "teammate", new Vector3(34, 0.01f, 38));
-            Player("teammate1", "teammate", new Vector3(64, 0.01f, 36));
-            Player("teammate2", "teammate", new Vector3(49, 0.01f, 30));
-            Player("HalfBack", "opposition", new Vector3(44, 0.01f, 47));
-            Player("opposition0", "opposition", new Vector3(41, 0.01f, 30));
-            Player("opposition1", "opposition", new Vector3(57, 0.01f, 28));
-            Player("opposition2", "opposition", new Vector3(41, 0.01f, 20));
-            Player("opposition3", "opposition", new Vector3(57, 0.01f, 16));
+            Player("teammate0", "teammate", new Vector3(28, 0.01f, 40));
+            Player("teammate1", "teammate", new Vector3(66, 0.01f, 38));
+            Player("teammate2", "teammate", new Vector3(48, 0.01f, 30));
+            Player("HalfBack", "opposition", new Vector3(42, 0.01f, 47));
+            Player("opposition0", "opposition", new Vector3(38, 0.01f, 34));
+            Player("opposition1", "opposition", new Vector3(58, 0.01f, 30));
+            Player("opposition2", "opposition", new Vector3(40, 0.01f, 22));
+            Player("opposition3", "opposition", new Vector3(58, 0.01f, 16));
 
             Make("MainMenuCanvas", Vector3.zero).AddComponent<Canvas>().gameObject.AddComponent<MenuScript>();
             Scoreboard();
@@ -51,12 +52,6 @@ namespace Example
             Player("opponent1", "opposition", new Vector3(51, 0.01f, 17));
             Player("opponent2", "opposition", new Vector3(45, 0.01f, 32));
             Player("opponent3", "opposition", new Vector3(66, 0.01f, 22));
-            // What GameManager.Start looks up besides, for its roll of the next play, far up the field.
-            Player("teammate0", "teammate", new Vector3(20, 0.01f, 120));
-            for (int i = 0; i < 4; i++)
-            {
-                Player("opposition" + i, "opposition", new Vector3(30 + 10 * i, 0.01f, 125));
-            }
             Make("TestManager", Vector3.zero).AddComponent<testManager>();
         }
 
@@ -96,14 +91,16 @@ namespace Example
         }
 
         // A body, a disc at the feet, and arm chains whose hand sits three levels below the arm
-        // bone. The hand reaches above the head and ahead of the body, so that a ball coming down
-        // on the player meets the hand first and a kick set down under the hand clears the body.
+        // bone. The hand reaches above the head and its box is wider than the body's, so that a
+        // ball coming down on the player meets the hand first, and a kicked ball is past the hand
+        // before it rises to it. The body reaches up to the hand, so that a ball held in the hand
+        // and set down for a kick is already touching the body.
         static void Player(string name, string tag, Vector3 position)
         {
             GameObject player = Animated(name, position, tag);
             BoxCollider body = player.AddComponent<BoxCollider>();
-            body.center = new Vector3(0, 0.9f, 0);
-            body.size = new Vector3(0.6f, 1.8f, 0.6f);
+            body.center = new Vector3(0, 1.35f, 0);
+            body.size = new Vector3(0.6f, 2.7f, 0.6f);
             player.AddComponent<Rigidbody>();
 
             GameObject disc = Make("PlayerDisc", new Vector3(0, 0.05f, 0), player.transform);
@@ -111,11 +108,11 @@ namespace Example
             disc.AddComponent<BoxCollider>().size = new Vector3(1.4f, 0.1f, 1.4f);
             disc.AddComponent<playerDisc>();
 
-            Transform rightArm = Arm(name + "RightArm", new Vector3(0.3f, 2.3f, 0.6f), player.transform);
+            Transform rightArm = Arm(name + "RightArm", new Vector3(0, 2.6f, 0), player.transform);
             GameObject hand = rightArm.GetChild(0).GetChild(0).GetChild(0).gameObject;
             hand.tag = "rightHand";
-            hand.AddComponent<BoxCollider>().size = new Vector3(1.6f, 1.6f, 1.6f);
-            Transform leftArm = Arm(name + "LeftArm", new Vector3(-0.3f, 2.3f, 0.6f), player.transform);
+            hand.AddComponent<BoxCollider>().size = new Vector3(2, 0.8f, 2);
+            Transform leftArm = Arm(name + "LeftArm", new Vector3(0, 2.6f, 0), player.transform);
 
             AflPlayer aflPlayer = player.AddComponent<AflPlayer>();
             aflPlayer.maxSpeed = 7;
@@ -126,6 +123,11 @@ namespace Example
             player.AddComponent<BallPass>();
             player.AddComponent<playerCollision>();
             player.AddComponent<Animation_Contest>().ikActive = true;
+            player.AddComponent<KickBehaviour>();
+            player.AddComponent<LeadBehaviour>();
+            player.AddComponent<DefensiveLeadBehaviour>();
+            player.AddComponent<ContestBehaviour>();
+            player.AddComponent<SetShotBehaviour>();
         }
 
         // An arm bone with two bones and the hand below it, all at the arm's point.

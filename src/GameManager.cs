@@ -655,6 +655,9 @@ public class GameManager : MonoBehaviour
             }
             else
             {
+                // Once the opening shot is over, the timer is cleared for the play's countdown.
+                nextCountdown = 0;
+
                 // The board delay is only armed when instructionBoardTime equals zero, and its
                 // starting value is 100000, so it depends on something else setting it to zero.
                 if(instructionBoardTime == 0)
@@ -1038,9 +1041,8 @@ public class GameManager : MonoBehaviour
             case AILeadStrategy.OneToTwo:
             if(previousDefenderChoices.Count == 0)
             {
-                // RandomInt(3) can return 3, which is outside Long, Medium and Short, so the
-                // stored choice can hold an undeclared enum value on the first turn.
-                defenderChoice = (LeadChoice)RandomInt(3);
+                // RandomInt(2) gives 0 to 2, one of Long, Medium and Short, on the first turn.
+                defenderChoice = (LeadChoice)RandomInt(2);
             }
             else
             {
@@ -1060,7 +1062,7 @@ public class GameManager : MonoBehaviour
             case AILeadStrategy.TwoToOne:
             if(previousDefenderChoices.Count == 0)
             {
-                defenderChoice = (LeadChoice)RandomInt(3);
+                defenderChoice = (LeadChoice)RandomInt(2);
             }
             else
             {
@@ -1081,7 +1083,7 @@ public class GameManager : MonoBehaviour
             // same count.
             if(previousDefenderChoices.Count == 0)
             {
-                defenderChoice = (LeadChoice)RandomInt(3);
+                defenderChoice = (LeadChoice)RandomInt(2);
             }
             else
             {
@@ -1096,6 +1098,7 @@ public class GameManager : MonoBehaviour
         // strategies always see paired entries.
         previousForwardChoices.Add(forwardChoice);
         previousDefenderChoices.Add(defenderChoice);
+        CurrentTurnTotal++;
     }
 
     /// <summary>

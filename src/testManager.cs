@@ -103,8 +103,10 @@ public class testManager : MonoBehaviour
                 nextTarget = new Vector3(53, 0, 23);
                 ballPass.targetPosition = nextTarget;
                 ballPass.Projectile = ball.transform;
-				// Clearing the holder name marks the ball as loose before it is passed.
+				// Clearing the holder name marks the ball as loose before it is passed, and a
+				// new launch has not hit the ground yet.
 				ballState.playerWithBallName =  "";
+				ballState.hasHitGround = false;
                 float leadTime = 0.2F;
                 ballPass.Pass(leadTime);
                 // Switching to BallInPlay stops further clicks from relaunching the ball until the

@@ -58,30 +58,33 @@ public class MatchTests
         Assert.Equal(GameState.GameMenu, play.gameManager.gameState);
     }
 
-    // Plays on to the half forward's mark, then ends the play with the ball on the ground and the
-    // quarter's minutes run out.
+    // Plays on to the half forward's mark with the quarter's minutes run out, and kicks the ball
+    // where nobody can reach it.
     static void EndQuarter(Play play)
     {
         play.Run("wait 5", "tap PlayButtonCube", "wait 6");
         Assert.Equal(GameState.MarkTaken, play.gameManager.gameState);
         play.gameManager.minutesPlayedInQuarter = 20;
-        play.gameManager.gameState = GameState.BallInPlay;
-        play.ballState.hasHitGround = true;
-        play.Run("wait 0.1");
+        play.Run("tap 95 55");
+        Assert.True(play.RunUntil(() => play.gameManager.gameState == GameState.GameMenu, 6));
     }
 
     [Fact]
     public void TheRolledPlayMatchesDefendersAndForwardsAndTheStreakMovesTheCount()
     {
         FieldInfo goalsInARow = typeof(GameManager).GetField("goalsInARow", BindingFlags.Instance | BindingFlags.NonPublic);
-        foreach ((int streak, int fewest, int most) in new[] { (0, 2, 3), (-2, 1, 2), (2, 3, 4) })
+        foreach (int streak in new[] { 0, -2, 2 })
         {
             Play play = new Play("main");
             goalsInARow.SetValue(play.gameManager, streak);
             play.Run("tap ScoreboardTextPanel1");
 
+            // The count follows the streak as it stands when the play is given: fewer defenders
+            // while the away side is on a run, more while the home side is.
+            int streakThen = (int)goalsInARow.GetValue(play.gameManager);
             int defenders = play.gameManager.oppositionDefensivePlayers;
-            Assert.InRange(defenders, fewest, most);
+            int bonus = streakThen < -1 ? 1 : (streakThen > 1 ? -1 : 0);
+            Assert.InRange(defenders, 2 - bonus, 3 - bonus);
             for (int i = 0; i < 3; i++)
             {
                 Assert.Equal(i < defenders, Play.Find<AflPlayer>("opposition" + i).canSpawnThisTime);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using Example;
@@ -24,6 +25,41 @@ class Play
     }
 
     public string output => printed.ToString();
+
+    /// <summary>The main scene at the half forward's mark after GO, the first play of a new game.</summary>
+    public static Play AtFirstMark()
+    {
+        Play play = new Play("main");
+        play.Run("menu new", "wait 4", "tap PlayButtonCube", "wait 5");
+        Assert.Equal(GameManager.GameState.MarkTaken, play.gameManager.gameState);
+        return play;
+    }
+
+    /// <summary>Sends every player but the ball holder and those named far up the field.</summary>
+    public void SendAwayAllBut(params string[] names)
+    {
+        foreach (GameObject player in GameObject.FindGameObjectsWithTag("teammate").Concat(GameObject.FindGameObjectsWithTag("opposition")))
+        {
+            if (player.name != ballState.playerWithBallName && !names.Contains(player.name))
+            {
+                player.transform.position = new Vector3(player.transform.position.x, 0.01f, 140);
+            }
+        }
+    }
+
+    /// <summary>Runs frames until the condition holds, for at most the given time; whether it held.</summary>
+    public bool RunUntil(Func<bool> condition, float seconds)
+    {
+        for (int frame = 0; frame < seconds * Host.framesPerSecond; frame++)
+        {
+            if (condition())
+            {
+                return true;
+            }
+            session.Run("wait " + (1f / Host.framesPerSecond).ToString(CultureInfo.InvariantCulture));
+        }
+        return condition();
+    }
 
     public void Run(params string[] commands)
     {

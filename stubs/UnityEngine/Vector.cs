@@ -105,6 +105,7 @@ namespace UnityEngine
         public static float Cos(float f) => MathF.Cos(f);
         public static float Sqrt(float f) => MathF.Sqrt(f);
         public static float Abs(float f) => MathF.Abs(f);
+        public static float Min(float a, float b) => MathF.Min(a, b);
         internal static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
     }
 }
