@@ -74,7 +74,7 @@ namespace Example
             // unturned it shows in front of the camera behind the goal, which looks down 45 degrees.
             GameObject goalText = Make("GoalText", new Vector3(0, -7, 7), instructionCube.transform);
             goalText.AddComponent<TextMesh>();
-            goalText.AddComponent<BoxCollider>().size = new Vector3(6, 4, 0.2f);
+            goalText.AddComponent<BoxCollider>().size = new Vector3(5, 3, 0.2f);
             Make("CountdownText", new Vector3(0, 2, 10), camera.transform).AddComponent<TextMesh>();
             Make("Rigged Hand", new Vector3(0, 0, 3), camera.transform);
 
@@ -147,9 +147,12 @@ namespace Example
             Vector3 board = scoreboardCamera + Quaternion.Euler(0, 45, 0) * Vector3.forward * 40;
             GameObject holder = Make("Scoreboard", board);
             ScoreboardScript script = holder.AddComponent<ScoreboardScript>();
+            // The panels stand above and below the middle of the view, where the board of
+            // instructions would hide them while it is up.
+            float[] heights = { 9, 4, -4, -9 };
             for (int i = 1; i <= 4; i++)
             {
-                GameObject panel = Make("ScoreboardTextPanel" + i, new Vector3(0, 6 - 3 * i, 0), holder.transform);
+                GameObject panel = Make("ScoreboardTextPanel" + i, new Vector3(0, heights[i - 1], 0), holder.transform);
                 panel.AddComponent<Renderer>();
                 panel.AddComponent<BoxCollider>().size = new Vector3(4, 2, 4);
             }

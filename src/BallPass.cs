@@ -87,9 +87,8 @@ public class BallPass : MonoBehaviour
         //jumping height calculation
         Vector3 jumpingHeightDist = (targetPosition - transform.position).normalized * 2.4f;
         // Time to fall from the peak to 2.4 (jumping reach); 1.8 (stretch) and 1.2 (low) below
-        // work the same way. If the peak is lower than the height, the root is of a negative
-        // number and the time and target become NaN.
-        float highMarkgoingdownttime = Mathf.Sqrt((2 * (maxBallHeight - 2.4f)) / gravity);
+        // work the same way. A height the ball never reaches takes the peak's time and point.
+        float highMarkgoingdownttime = Mathf.Sqrt(Mathf.Max(0f, (2 * (maxBallHeight - 2.4f)) / gravity));
         ballState.inAirEndTimeJumpingHeight = Time.time + goingUpTime + highMarkgoingdownttime;
         Vector3 projectileDirection = (targetPosition - Projectile.position).normalized;
         //normalized hit direction * distance its gone at speed over time to peak jumping height
@@ -98,13 +97,13 @@ public class BallPass : MonoBehaviour
         ballState.ballTargetJumpingHeight = Projectile.position + projectileDirection * jumpingHighDistance;
 
         // stretch calculcation
-        float stretchMarkgoingdownttime = Mathf.Sqrt((2 * (maxBallHeight - 1.8f)) / gravity);
+        float stretchMarkgoingdownttime = Mathf.Sqrt(Mathf.Max(0f, (2 * (maxBallHeight - 1.8f)) / gravity));
         ballState.inAirEndTimeStretchHeight = Time.time + goingUpTime + stretchMarkgoingdownttime;
         float stretchDistance = Vx * (goingUpTime + stretchMarkgoingdownttime);
         ballState.ballTargetStretchHeight = Projectile.position + projectileDirection * stretchDistance;
 
         //low mark calculation
-        float lowMarkgoingdownttime = Mathf.Sqrt((2 * (maxBallHeight - 1.2f)) / gravity);
+        float lowMarkgoingdownttime = Mathf.Sqrt(Mathf.Max(0f, (2 * (maxBallHeight - 1.2f)) / gravity));
         ballState.inAirEndTimeLowHeight = Time.time + goingUpTime + lowMarkgoingdownttime;
         float lowDistance = Vx * (goingUpTime + lowMarkgoingdownttime);
         ballState.ballTargetLowHeight = Projectile.position + projectileDirection * lowDistance;

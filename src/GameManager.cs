@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
     public int teammateGoals, teammateBehinds, oppositionGoals, oppositionBehinds, CurrentTurnTotal;
 
     public Vector3 markPosition = Vector3.zero;
-    private float instructionBoardTime = 100000;
+    private float instructionBoardTime = 0;
     private bool hideInstructions = true;
 
     [System.NonSerialized]
@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour
         bool playWasGiven = false;
 
         // Keeps advancing the quarter clock, one minute per pass plus extra for each score, until
-        // the home team is given a play; leaving the quarter does not break the loop.
+        // the home team is given a play or the quarter ends.
         while (!playWasGiven)
         {
             int chanceBonus = 0;
@@ -333,9 +333,7 @@ public class GameManager : MonoBehaviour
                     minutesElapsedInQuarter += ((float)RandomInt(30) / 30f) + 0.5f;
                 }
 
-                // A goal (scoreType 1) also adds a behind here, so every opposition goal raises
-                // both tallies.
-                if (scoreType == 4 || scoreType == 1) // Score a Behind
+                if (scoreType == 4) // Score a Behind
                 {
                     oppositionBehinds++;
                     minutesElapsedInQuarter += ((float)RandomInt(30) / 30f) + 0.5f;
@@ -428,6 +426,7 @@ public class GameManager : MonoBehaviour
                     countdownTextMesh.transform.localPosition = new Vector3(-7f, countdownTextMesh.transform.localPosition.y, countdownTextMesh.transform.localPosition.z);
                     countdownTextMesh.text = "Full Time";
                 }
+                break;
             }
         }
     }
@@ -658,8 +657,8 @@ public class GameManager : MonoBehaviour
                 // Once the opening shot is over, the timer is cleared for the play's countdown.
                 nextCountdown = 0;
 
-                // The board delay is only armed when instructionBoardTime equals zero, and its
-                // starting value is 100000, so it depends on something else setting it to zero.
+                // The board delay is armed while instructionBoardTime is zero, as it starts, so the
+                // board shows in the first decision phase.
                 if(instructionBoardTime == 0)
                 {
                     instructionBoardTime = Time.time + 2f;
@@ -963,8 +962,8 @@ public class GameManager : MonoBehaviour
                 nextCountdown = Time.time + 3f;
             }
             // The first expiry shows a wide shot for five seconds with the banner hidden; the
-            // second, seen as the banner being inactive, rolls the next play and returns to
-            // decisions.
+            // second, seen as the banner being inactive, returns to decisions and rolls the next
+            // play, which may end the quarter instead.
             if(Time.time > delayBeforeNextDecision && Time.time > nextCountdown)
             {
                 if(countdownText.activeInHierarchy)
@@ -980,10 +979,10 @@ public class GameManager : MonoBehaviour
                 }
                 else
                 {
-                    randomizePlays();
                     gameState = GameState.DecisionForward;
                     countdownText.SetActive(false);
                     delayBeforeNextDecision = 0;
+                    randomizePlays();
                 }
             }
         }

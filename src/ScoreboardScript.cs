@@ -112,7 +112,7 @@ public class ScoreboardScript : MonoBehaviour {
 		this.Score_Home_B1 = GameObject.Find ("Score_Home_B1");
 		this.Score_Home_B2 = GameObject.Find ("Score_Home_B2");
 		this.Score_Home_B2 = GameObject.Find ("Score_Home_B2");
-		this.Score_Home_S1 = GameObject.Find ("Score_Home_S2");
+		this.Score_Home_S1 = GameObject.Find ("Score_Home_S1");
 		this.Score_Home_S2 = GameObject.Find ("Score_Home_S2");
 		this.Score_Home_S3 = GameObject.Find ("Score_Home_S3");
 		this.Score_Away_G1 = GameObject.Find ("Score_Away_G1");

@@ -82,4 +82,16 @@ public class DecisionTests
         play.Run("wait 1.5");
         Assert.StartsWith("Each play", board.text);
     }
+
+    [Fact]
+    public void TheFirstPlayBoardShowsInTheFirstDecisionPhaseAndATapHidesIt()
+    {
+        Play play = new Play("main");
+        play.Run("menu new", "wait 4");
+
+        Assert.NotNull(GameObject.Find("InstructionCube"));
+        Assert.StartsWith("Play starts after", Play.Find<TextMesh>("GoalText").text);
+        play.Run("tap GoalText");
+        Assert.Null(GameObject.Find("InstructionCube"));
+    }
 }

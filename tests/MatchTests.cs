@@ -108,4 +108,64 @@ public class MatchTests
         play.Run("wait 5");
         Assert.True(Vector3.Distance(new Vector3(126, 14, 161), Camera.main.transform.position) < 5);
     }
+
+    static readonly MethodInfo roll = typeof(GameManager).GetMethod("randomizePlays", BindingFlags.Instance | BindingFlags.NonPublic);
+
+    [Fact]
+    public void AnAwayGoalInTheRollCountsAGoalAndNoBehind()
+    {
+        Play play = new Play("main");
+        int single = 0;
+        for (int seed = 0; seed < 60; seed++)
+        {
+            play.gameManager.oppositionGoals = 0;
+            play.gameManager.oppositionBehinds = 0;
+            play.gameManager.minutesPlayedInQuarter = 0;
+            typeof(GameManager).GetField("goalsInARow", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(play.gameManager, 0);
+            UnityEngine.Random.InitState(seed);
+            roll.Invoke(play.gameManager, null);
+            if (play.gameManager.oppositionGoals == 1)
+            {
+                // After a first away goal the streak is too short for a plain behind.
+                single++;
+                Assert.Equal(0, play.gameManager.oppositionBehinds);
+            }
+        }
+        Assert.True(single > 0);
+    }
+
+    [Fact]
+    public void TheRollStopsAtTheEndOfTheQuarter()
+    {
+        Play play = new Play("main");
+        play.Run("tap ScoreboardTextPanel1");
+        for (int seed = 0; seed < 10; seed++)
+        {
+            play.gameManager.minutesPlayedInQuarter = 20;
+            UnityEngine.Random.InitState(seed);
+            roll.Invoke(play.gameManager, null);
+
+            Assert.Equal(21, play.gameManager.minutesPlayedInQuarter);
+            Assert.Equal(GameState.GameMenu, play.gameManager.gameState);
+        }
+    }
+
+    [Fact]
+    public void AGoalFromTheQuartersLastPlayEndsTheQuarter()
+    {
+        Play play = new Play("main");
+        play.Run("tap ScoreboardTextPanel1", "wait 5", "tap PlayButtonCube", "wait 6");
+        Assert.Equal(GameState.MarkTaken, play.gameManager.gameState);
+        play.gameManager.minutesPlayedInQuarter = 20;
+        play.gameManager.gameState = GameState.BallInPlay;
+        play.ballState.playerWithBallName = string.Empty;
+        play.gameManager.ball.transform.parent = null;
+        play.gameManager.ball.transform.position = new Vector3(50, 3, -0.5f);
+        play.Run("wait 9");
+
+        Assert.Equal(1, play.gameManager.teammateGoals);
+        Assert.Equal(GameState.GameMenu, play.gameManager.gameState);
+        Assert.Contains("banner Quarter Time", play.output);
+        Assert.True(GameObject.Find("CountdownText") != null);
+    }
 }

@@ -24,6 +24,20 @@ public class PlayTests
     }
 
     [Fact]
+    public void AKickTooShortToReachReachHeightComesDownAtItsPeak()
+    {
+        Play play = Play.AtFirstMark();
+        Vector3 ball = play.gameManager.ball.transform.position;
+        play.Run("tap 54 51", "wait 0.5");
+
+        Vector3 peak = (new Vector3(ball.x, 0.01f, ball.z) + play.ballState.ballTargetLowHitGround) / 2;
+        Assert.True(Vector3.Distance(peak, play.ballState.ballTargetJumpingHeight) < 0.3f);
+        Assert.False(float.IsNaN(play.ballState.inAirEndTimeJumpingHeight));
+        play.Run("wait 2");
+        Assert.False(float.IsNaN(Camera.main.transform.position.x));
+    }
+
+    [Fact]
     public void AKickGoesNoFurtherThan55()
     {
         Play play = Play.AtFirstMark();

@@ -46,4 +46,18 @@ public class ScoreboardTests
         Assert.Equal("Letter_Menu", Play.Shown("ScoreboardTextPanel4"));
         Assert.False(Play.Any("ScreenScore_Home").activeInHierarchy || Play.Any("ScreenScoreboardBackground").activeInHierarchy);
     }
+
+    [Fact]
+    public void AHomeScoreOfAHundredShowsItsHundredsDigit()
+    {
+        Play play = new Play("main");
+        play.Run("tap ScoreboardTextPanel1");
+        play.gameManager.teammateGoals = 17;
+        play.gameManager.teammateBehinds = 0;
+        play.Run("wait 0.2");
+
+        Assert.True(Play.Any("Score_Home_S1").activeInHierarchy);
+        Assert.Equal("Number_1", Play.Shown("Score_Home_S1"));
+        Assert.Equal("Number_2", Play.Shown("Score_Home_S3"));
+    }
 }

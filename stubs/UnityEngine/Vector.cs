@@ -106,6 +106,7 @@ namespace UnityEngine
         public static float Sqrt(float f) => MathF.Sqrt(f);
         public static float Abs(float f) => MathF.Abs(f);
         public static float Min(float a, float b) => MathF.Min(a, b);
+        public static float Max(float a, float b) => MathF.Max(a, b);
         internal static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
     }
 }
