@@ -178,6 +178,28 @@ public class PlayTests
         }
     }
 
+    [Fact]
+    public void TheHoldersDiscSpinsTheTrailShowsOnlyWhileTheBallIsLooseAndTheGoalUmpireSignalsAGoal()
+    {
+        Play play = Play.AtFirstMark();
+        Transform disc = GameObject.Find("HalfForward").transform.GetChild(0);
+        float turned = disc.eulerAngles.y;
+        play.Run("wait 0.1");
+        Assert.NotEqual(turned, disc.eulerAngles.y);
+        Assert.False(play.gameManager.GetComponent<TrailRenderer>().enabled);
+
+        play.gameManager.gameState = GameState.BallInPlay;
+        play.ballState.playerWithBallName = string.Empty;
+        play.gameManager.ball.transform.parent = null;
+        play.gameManager.ball.transform.position = new Vector3(50, 3, -0.5f);
+        play.Run("wait 0.1");
+
+        Assert.True(play.gameManager.GetComponent<TrailRenderer>().enabled);
+        AI_GoalUmpire umpire = Play.Find<AI_GoalUmpire>("GoalUmpire");
+        Assert.Equal(-160, umpire.rightArm.localEulerAngles.z - 360, 1);
+        Assert.Equal(160, umpire.leftArm.localEulerAngles.z, 1);
+    }
+
     [Theory]
     [InlineData(50f, GoalUmpireSignal.Goal)]
     [InlineData(47f, GoalUmpireSignal.Behind)]

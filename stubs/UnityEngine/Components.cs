@@ -128,10 +128,9 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; } = Vector3.zero;
         public float radius { get; set; } = 0.5f;
 
         internal override Vector3 extents => Vector3.one * radius * MathF.Max(scale.x, MathF.Max(scale.y, scale.z));
-        internal override Vector3 localCenter => center;
+        internal override Vector3 localCenter => Vector3.zero;
     }
 }

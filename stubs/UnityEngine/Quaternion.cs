@@ -7,10 +7,10 @@ namespace UnityEngine
 {
     public struct Quaternion
     {
-        public float x;
-        public float y;
-        public float z;
-        public float w;
+        readonly float x;
+        readonly float y;
+        readonly float z;
+        readonly float w;
 
         internal Quaternion(Numerics.Quaternion q)
         {
