@@ -157,10 +157,7 @@ public class MatchTests
         play.Run("tap ScoreboardTextPanel1", "wait 5", "tap PlayButtonCube", "wait 6");
         Assert.Equal(GameState.MarkTaken, play.gameManager.gameState);
         play.gameManager.minutesPlayedInQuarter = 20;
-        play.gameManager.gameState = GameState.BallInPlay;
-        play.ballState.playerWithBallName = string.Empty;
-        play.gameManager.ball.transform.parent = null;
-        play.gameManager.ball.transform.position = new Vector3(50, 3, -0.5f);
+        play.BallOverTheLineAt(50);
         play.Run("wait 9");
 
         Assert.Equal(1, play.gameManager.teammateGoals);

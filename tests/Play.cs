@@ -35,6 +35,15 @@ class Play
         return play;
     }
 
+    /// <summary>Puts the loose ball in play just past the home goal line at x, 3 high.</summary>
+    public void BallOverTheLineAt(float x)
+    {
+        gameManager.gameState = GameManager.GameState.BallInPlay;
+        ballState.playerWithBallName = string.Empty;
+        gameManager.ball.transform.parent = null;
+        gameManager.ball.transform.position = new Vector3(x, 3, -0.5f);
+    }
+
     /// <summary>Sends every player but the ball holder and those named far up the field.</summary>
     public void SendAwayAllBut(params string[] names)
     {

@@ -188,10 +188,7 @@ public class PlayTests
         Assert.NotEqual(turned, disc.eulerAngles.y);
         Assert.False(play.gameManager.GetComponent<TrailRenderer>().enabled);
 
-        play.gameManager.gameState = GameState.BallInPlay;
-        play.ballState.playerWithBallName = string.Empty;
-        play.gameManager.ball.transform.parent = null;
-        play.gameManager.ball.transform.position = new Vector3(50, 3, -0.5f);
+        play.BallOverTheLineAt(50);
         play.Run("wait 0.1");
 
         Assert.True(play.gameManager.GetComponent<TrailRenderer>().enabled);
@@ -208,10 +205,7 @@ public class PlayTests
     public void WhereTheBallCrossesTheLineMakesAGoalABehindOrOutOfBounds(float x, GoalUmpireSignal signal)
     {
         Play play = Play.AtFirstMark();
-        play.gameManager.gameState = GameState.BallInPlay;
-        play.ballState.playerWithBallName = string.Empty;
-        play.gameManager.ball.transform.parent = null;
-        play.gameManager.ball.transform.position = new Vector3(x, 3, -0.5f);
+        play.BallOverTheLineAt(x);
         play.Run("wait 0.1");
 
         Assert.Equal(signal, play.gameManager.previousScoreIsAGoal);
