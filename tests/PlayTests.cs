@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -158,6 +160,28 @@ public class PlayTests
         Assert.Equal(1, play.gameManager.teammateGoals);
         Assert.Equal(GoalUmpireSignal.Goal, play.gameManager.previousScoreIsAGoal);
         Assert.Contains("state GoalShotReady -> GoalKicked\nbanner Goal", play.output.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void AfterAGoalEveryPlayerCelebratesOrSulksNotOnlyTheKicker()
+    {
+        Play play = AtSetShot();
+        play.Run("swipe 0 200", "wait 3");
+        Assert.Equal(GameState.GoalKicked, play.gameManager.gameState);
+
+        // AflPlayer's idle timer may set another sub-animation for a single frame, so a player
+        // reacts if either of two frames in a row shows it.
+        FieldInfo parameters = typeof(Animator).GetField("parameters", BindingFlags.Instance | BindingFlags.NonPublic);
+        GameObject[] players = GameObject.FindGameObjectsWithTag("teammate").Concat(GameObject.FindGameObjectsWithTag("opposition")).ToArray();
+        string[] Shown() => players.Select(p => (Dictionary<string, object>)parameters.GetValue(p.GetComponent<Animator>())).Select(a => a["AnimToPlay"] + "." + a["SubAnimToPlay"]).ToArray();
+        string[] first = Shown();
+        play.Run("wait 0.04");
+        string[] second = Shown();
+        for (int i = 0; i < players.Length; i++)
+        {
+            string[] reactions = players[i].tag == "teammate" ? new[] { "6.0", "6.1", "6.2" } : new[] { "6.3", "6.4", "6.5" };
+            Assert.True(reactions.Contains(first[i]) || reactions.Contains(second[i]), players[i].name + " shows " + first[i]);
+        }
     }
 
     [Fact]

@@ -70,6 +70,16 @@ namespace Assets.Scripts.Movement
             }
         }
 
+        // AflPlayer takes no decisions after a score, so the watching ends here and leaves the
+        // player to its reaction to the score.
+        void Update()
+        {
+            if (aflPlayer.gameManager.gameState == GameManager.GameState.GoalKicked && aflPlayer.animationDecision == AnimationDecision.IdleWatching)
+            {
+                aflPlayer.animationDecision = AnimationDecision.None;
+            }
+        }
+
         // An opponent ahead of this player, nearer than the ball and within 1m of the line to it.
         GameObject OpponentInTheWay(Vector3 toBall)
         {
