@@ -1,12 +1,14 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 namespace Example
 {
     /// <summary>
     /// One scene and the commands typed for it. Runs the engine's frames, turns commands into mouse
-    /// input, and prints every change of the game state and of the banner.
+    /// input, and prints every change of the game state, of the banner and of the board of
+    /// instructions.
     /// </summary>
     public class Session
     {
@@ -15,8 +17,10 @@ namespace Example
         readonly GameManager gameManager;
         readonly GameObject countdownText;
         readonly TextMesh banner;
+        readonly GameObject goalText;
         GameManager.GameState lastState;
         string lastBanner;
+        string lastBoard = string.Empty;
 
         public Session(string sceneName)
         {
@@ -36,6 +40,7 @@ namespace Example
             gameManager = GameObject.Find("ball").GetComponent<GameManager>();
             countdownText = GameObject.Find("CountdownText");
             banner = countdownText.GetComponent<TextMesh>();
+            goalText = GameObject.Find("GoalText");
             lastState = gameManager.gameState;
             lastBanner = banner.text;
             Frame();
@@ -62,6 +67,12 @@ namespace Example
                         Release(point);
                         break;
                     case "drag":
+                        // Every number is read before the button goes down, so a bad drag leaves it up.
+                        if (words.Length < 4 || words.Length % 2 != 0)
+                        {
+                            throw new ArgumentException("A drag takes a name and X Z pairs.");
+                        }
+                        Array.ForEach(words[2..], word => Number(word));
                         Press(ObjectPoint(words[1]));
                         for (int i = 2; i + 1 < words.Length; i += 2)
                         {
@@ -170,6 +181,12 @@ namespace Example
                 lastBanner = banner.text;
                 Console.WriteLine("banner " + Escaped(lastBanner));
             }
+            string board = goalText.activeInHierarchy ? goalText.GetComponent<TextMesh>().text : string.Empty;
+            if (board != lastBoard)
+            {
+                lastBoard = board;
+                Console.WriteLine(board == string.Empty ? "board" : "board " + Escaped(board));
+            }
         }
 
         static string Escaped(string text) => text.Replace("\n", "\\n");
@@ -180,10 +197,21 @@ namespace Example
             string holder = ballState.playerWithBallName == string.Empty ? "-" : ballState.playerWithBallName;
             string shown = countdownText.activeInHierarchy ? Escaped(banner.text) : string.Empty;
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
-                "t={0:F2} state={1} time={2} minutes={3} holder={4} ball={5} score={6}.{7}-{8}.{9} banner={10}",
+                "t={0:F2} state={1} time={2} minutes={3} holder={4} ball={5} score={6}.{7}-{8}.{9} banner={10} scoreboard={11}",
                 Time.time, gameManager.gameState, gameManager.gameTime, gameManager.minutesPlayedInQuarter, holder,
                 gameManager.ball.transform.position, gameManager.teammateGoals, gameManager.teammateBehinds,
-                gameManager.oppositionGoals, gameManager.oppositionBehinds, shown));
+                gameManager.oppositionGoals, gameManager.oppositionBehinds, shown, Scoreboard()));
+        }
+
+        // What the camera shows of the board: the on-screen copy while it is up, else the stadium
+        // board; its letters and digits read from their textures' names, hidden ones left out.
+        static string Scoreboard()
+        {
+            string board = GameObject.Find("ScreenScoreboardBackground") != null ? "ScreenScore_" : "Score_";
+            string Drawn(params string[] parts) => string.Concat(parts.Select(part => GameObject.Find(board + part)).Where(shown => shown != null)
+                .Select(shown => shown.GetComponent<Renderer>().material.mainTexture.name.Replace("Number_", "").Replace("Letter_", "")));
+            string Side(string side) => Drawn(side + "_G1", side + "_G2") + "." + Drawn(side + "_B1", side + "_B2") + "." + Drawn(side + "_S1", side + "_S2", side + "_S3");
+            return Drawn("Q1", "Q2") + " " + Side("Home") + "-" + Side("Away");
         }
     }
 }
