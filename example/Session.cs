@@ -18,6 +18,7 @@ namespace Example
         readonly GameObject countdownText;
         readonly TextMesh banner;
         readonly GameObject goalText;
+        readonly TextMesh board;
         GameManager.GameState lastState;
         string lastBanner;
         string lastBoard = string.Empty;
@@ -41,6 +42,7 @@ namespace Example
             countdownText = GameObject.Find("CountdownText");
             banner = countdownText.GetComponent<TextMesh>();
             goalText = GameObject.Find("GoalText");
+            board = goalText.GetComponent<TextMesh>();
             lastState = gameManager.gameState;
             lastBanner = banner.text;
             Frame();
@@ -181,11 +183,11 @@ namespace Example
                 lastBanner = banner.text;
                 Console.WriteLine("banner " + Escaped(lastBanner));
             }
-            string board = goalText.activeInHierarchy ? goalText.GetComponent<TextMesh>().text : string.Empty;
-            if (board != lastBoard)
+            string boardShown = goalText.activeInHierarchy ? board.text : string.Empty;
+            if (boardShown != lastBoard)
             {
-                lastBoard = board;
-                Console.WriteLine(board == string.Empty ? "board" : "board " + Escaped(board));
+                lastBoard = boardShown;
+                Console.WriteLine(lastBoard == string.Empty ? "board" : "board " + Escaped(lastBoard));
             }
         }
 
@@ -207,8 +209,8 @@ namespace Example
         // board; its letters and digits read from their textures' names, hidden ones left out.
         static string Scoreboard()
         {
-            string board = GameObject.Find("ScreenScoreboardBackground") != null ? "ScreenScore_" : "Score_";
-            string Drawn(params string[] parts) => string.Concat(parts.Select(part => GameObject.Find(board + part)).Where(shown => shown != null)
+            string prefix = GameObject.Find("ScreenScoreboardBackground") != null ? "ScreenScore_" : "Score_";
+            string Drawn(params string[] parts) => string.Concat(parts.Select(part => GameObject.Find(prefix + part)).Where(shown => shown != null)
                 .Select(shown => shown.GetComponent<Renderer>().material.mainTexture.name.Replace("Number_", "").Replace("Letter_", "")));
             string Side(string side) => Drawn(side + "_G1", side + "_G2") + "." + Drawn(side + "_B1", side + "_B2") + "." + Drawn(side + "_S1", side + "_S2", side + "_S3");
             return Drawn("Q1", "Q2") + " " + Side("Home") + "-" + Side("Away");
