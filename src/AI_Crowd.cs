@@ -32,7 +32,7 @@ public class AI_Crowd : MonoBehaviour
         ballState = ball.GetComponent<BallState>();
         gameManager = ball.GetComponent<GameManager>();
 
-        UnityEngine.Random.InitState(System.DateTime.Now.Millisecond);
+        UnityEngine.Random.InitState(System.DateTime.Now.Millisecond + GetInstanceID());
         // Random 0.01 to 0.99s first delay staggers crowd members so they don't all decide on the
         // same frame.
         nextUpdate = Time.time + UnityEngine.Random.Range(1, 100)/100f;

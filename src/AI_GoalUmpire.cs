@@ -35,7 +35,7 @@ public class AI_GoalUmpire : MonoBehaviour
         ballState = ball.GetComponent<BallState>();
         gameManager = ball.GetComponent<GameManager>();
 
-        UnityEngine.Random.InitState(System.DateTime.Now.Millisecond);
+        UnityEngine.Random.InitState(System.DateTime.Now.Millisecond + GetInstanceID());
         // Random initial delay staggers umpires' decision timing.
         nextUpdate = Time.time + UnityEngine.Random.Range(1, 100) / 100f;
         startingPosition = transform.position;

@@ -11,6 +11,7 @@ public class AI_Umpire : MonoBehaviour
 	public Vector3 startingPosition;
 	BallState ballState;
 	Vector3 myNextTarget;
+	Quaternion myNextRotation;
 
 	void Start()
 	{
@@ -22,7 +23,7 @@ public class AI_Umpire : MonoBehaviour
         
         ballState = ball.GetComponent<BallState>();
 		gameManager = ball.GetComponent<GameManager>();
-		UnityEngine.Random.InitState(DateTime.Now.Millisecond);
+		UnityEngine.Random.InitState(DateTime.Now.Millisecond + GetInstanceID());
 
 		// Random.Range with ints excludes 100, so the first decision comes 0.01 to 0.99 s after
 		// start, which spreads several umpires across different frames.
@@ -30,6 +31,7 @@ public class AI_Umpire : MonoBehaviour
 
         startingPosition = transform.position;
         myNextTarget = startingPosition;
+        myNextRotation = transform.rotation;
 	}
 
 	void Update()
@@ -46,7 +48,7 @@ public class AI_Umpire : MonoBehaviour
 				// kicked this branch runs every frame.
 				return;
 			}
-			else if (gameManager.gameState == GameManager.GameState.GoalShotReady || gameManager.gameState == GameManager.GameState.GoalShotReady)
+			else if (gameManager.gameState == GameManager.GameState.GoalShot || gameManager.gameState == GameManager.GameState.GoalShotReady)
 			{
 				// FIND A GOOD POSITION IN FRONT OF GOAL
                 myNextTarget = new Vector3(-10 * ball.transform.position.normalized.x, 2, -10 * ball.transform.position.normalized.z);
@@ -67,9 +69,8 @@ public class AI_Umpire : MonoBehaviour
 			{
 				anim.SetInteger("AnimToPlay", 0);
 				var playerToBallRotation = Quaternion.LookRotation(ball.transform.position - transform.position).eulerAngles;
-				// With one decision per second, a 5 degree step turns the umpire about 5 degrees a
-				// second.
-				transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(playerToBallRotation), (float)5); // in this way my character always looks at the ball
+				// The facing is decided once a second and turned toward 5 degrees a frame below.
+				myNextRotation = Quaternion.Euler(playerToBallRotation); // in this way my character always looks at the ball
 			}
 			else
 			{
@@ -78,10 +79,11 @@ public class AI_Umpire : MonoBehaviour
                 // we have computed our target? then go there
 				var moveDistance = myNextTarget;
 				var playerToMyTargetRotation = Quaternion.LookRotation(moveDistance - transform.position).eulerAngles;
-				transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(playerToMyTargetRotation), (float)5);
+				myNextRotation = Quaternion.Euler(playerToMyTargetRotation);
 			}
 
 			nextUpdate = Time.time + timeBetweenDecisions;
 		}
+		transform.rotation = Quaternion.RotateTowards(transform.rotation, myNextRotation, (float)5);
     }
 }

@@ -12,8 +12,7 @@ public class BallPass : MonoBehaviour
     public float timeToDelay;
     public float flightDuration;
     /// <summary>
-    /// Vx and Vy are fields that SimulateProjectile reads every frame, and SimulateJump writes them
-    /// too.
+    /// Vx and Vy are fields that SimulateProjectile reads every frame; SimulateJump keeps its own.
     /// </summary>
     public float Vx;
     public float Vy;
@@ -189,8 +188,8 @@ public class BallPass : MonoBehaviour
 
 		// Extract the X  Y componenent of the velocity
 
-		Vx = Mathf.Sqrt(projectile_Velocity) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
-		Vy = Mathf.Sqrt(projectile_Velocity) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
+		float Vx = Mathf.Sqrt(projectile_Velocity) * Mathf.Cos(firingAngle * Mathf.Deg2Rad);
+		float Vy = Mathf.Sqrt(projectile_Velocity) * Mathf.Sin(firingAngle * Mathf.Deg2Rad);
 
         // Time to cover the horizontal distance; the loop also ends early once something else
         // clears isJumping.

@@ -1086,7 +1086,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                defenderChoice = (LeadChoice)((int)previousForwardChoices[previousForwardChoices.Count - 1] % 3);
+                defenderChoice = (LeadChoice)(((int)previousForwardChoices[previousForwardChoices.Count - 1] + 1) % 3);
             }
             break;
             default:

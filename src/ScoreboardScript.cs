@@ -172,13 +172,13 @@ public class ScoreboardScript : MonoBehaviour {
 				x = 3;
 			}
 
-			// Multiplying by the quarter makes a quarter change alter the total, so the digits
-			// redraw when either the quarter or any count changes. Example: 3 goals and 2 behinds
-			// in total, second quarter, gives 2 * 5 = 10.
+			// The quarter times all the counts (3 goals and 2 behinds in the second quarter give
+			// 2 * 5 = 10); the digits redraw when it or the quarter changes.
 			int gameTotal = x * (this.gameManager.teammateGoals + this.gameManager.teammateBehinds + this.gameManager.oppositionGoals + this.gameManager.oppositionBehinds);
 
-			if (gameTotal != prevGameTotal) {
+			if (gameTotal != prevGameTotal || this.gameManager.gameTime != prevGameTime) {
 				prevGameTotal = gameTotal;
+				prevGameTime = this.gameManager.gameTime;
 
 				// Time value 0 is the pre-game layout: text panels 1 and 2, quarter 1, all counts
 				// zero.
@@ -340,7 +340,7 @@ public class ScoreboardScript : MonoBehaviour {
 						this.ScreenScore_Home_S1.GetComponent<Renderer>().material.mainTexture = this.number_textures[homeScore1];
 					}
 					
-					if (homeScore2 == 0) {
+					if (homeScore1 == 0 && homeScore2 == 0) {
 						this.Score_Home_S2.SetActive(false);
 						this.ScreenScore_Home_S2.SetActive(false);
 					} else {
@@ -402,7 +402,7 @@ public class ScoreboardScript : MonoBehaviour {
 						this.ScreenScore_Away_S1.GetComponent<Renderer>().material.mainTexture = this.number_textures[awayScore1];
 					}
 					
-					if (awayScore2 == 0) {
+					if (awayScore1 == 0 && awayScore2 == 0) {
 						this.Score_Away_S2.SetActive(false);
 						this.ScreenScore_Away_S2.SetActive(false);
 					} else {

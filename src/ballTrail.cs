@@ -17,7 +17,7 @@ public class ballTrail : MonoBehaviour {
 		//Reflect the ball's position about the camera's normal
 		//See http://www.unifycommunity.com/wiki/index.php?title=ScreenToWorldPlane
 		Plane p = new Plane(Camera.main.transform.forward*-1, transform.position);
-		Ray r = Camera.main.ScreenPointToRay(transform.position);
+		Ray r = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(transform.position));
 		float distance;
 		// Raycast fails when the ray is parallel to or points away from the plane; the position is
 		// then left unchanged.

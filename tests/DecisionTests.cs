@@ -36,6 +36,8 @@ public class DecisionTests
     {
         Play play = new Play("main");
         play.Run("menu new", "wait 5");
+        // An away player spawned in front of teammate1 would take the press.
+        play.SendAwayAllBut("teammate0", "teammate1");
         Vector3 first = GameObject.Find("teammate0").transform.position;
         Vector3 second = GameObject.Find("teammate1").transform.position;
         play.Run("drag teammate0 " + Play.Point(first.x - 6, first.z + 1));

@@ -203,9 +203,13 @@ public class PlayTests
     }
 
     [Fact]
-    public void TheHoldersDiscSpinsTheTrailShowsOnlyWhileTheBallIsLooseAndTheGoalUmpireSignalsAGoal()
+    public void TheHoldersDiscSpinsTheUmpireWatchesTheBallTheTrailShowsOnlyWhileItIsLooseAndTheGoalUmpireSignalsAGoal()
     {
         Play play = Play.AtFirstMark();
+        play.Run("wait 1");
+        Transform fieldUmpire = GameObject.Find("Umpire").transform;
+        Assert.True(Vector3.Angle(fieldUmpire.forward, play.gameManager.ball.transform.position - fieldUmpire.position) < 5);
+        Assert.True(Vector3.Distance(new Vector3(50, 1, 40), GameObject.Find("BallTrail").transform.position) < 0.1f);
         Transform disc = GameObject.Find("HalfForward").transform.GetChild(0);
         float turned = disc.eulerAngles.y;
         play.Run("wait 0.1");

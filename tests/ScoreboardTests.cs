@@ -45,19 +45,27 @@ public class ScoreboardTests
         play.Run("wait 0.2");
         Assert.Equal("Letter_Menu", Play.Shown("ScoreboardTextPanel4"));
         Assert.False(Play.Any("ScreenScore_Home").activeInHierarchy || Play.Any("ScreenScoreboardBackground").activeInHierarchy);
+
+        // After the fourth quarter the same counts go back to the pre-game layout.
+        play.gameManager.gameTime = GameTime.Pregame;
+        play.Run("wait 0.2");
+        Assert.True(Play.Any("ScoreboardTextPanel1").activeInHierarchy);
     }
 
     [Fact]
-    public void AHomeScoreOfAHundredShowsItsHundredsDigit()
+    public void AScoreOfAHundredShowsItsHundredsAndTensDigits()
     {
         Play play = new Play("main");
         play.Run("tap ScoreboardTextPanel1");
         play.gameManager.teammateGoals = 17;
         play.gameManager.teammateBehinds = 0;
+        play.gameManager.oppositionGoals = 17;
+        play.gameManager.oppositionBehinds = 1;
         play.Run("wait 0.2");
 
-        Assert.True(Play.Any("Score_Home_S1").activeInHierarchy);
-        Assert.Equal("Number_1", Play.Shown("Score_Home_S1"));
-        Assert.Equal("Number_2", Play.Shown("Score_Home_S3"));
+        Assert.True(Play.Any("Score_Home_S1").activeInHierarchy && Play.Any("Score_Home_S2").activeInHierarchy);
+        Assert.Equal(("Number_1", "Number_0", "Number_2"), (Play.Shown("Score_Home_S1"), Play.Shown("Score_Home_S2"), Play.Shown("Score_Home_S3")));
+        Assert.True(Play.Any("Score_Away_S2").activeInHierarchy);
+        Assert.Equal(("Number_1", "Number_0", "Number_3"), (Play.Shown("Score_Away_S1"), Play.Shown("Score_Away_S2"), Play.Shown("Score_Away_S3")));
     }
 }

@@ -8,6 +8,8 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int objectsMade;
+        readonly int instanceID = ++objectsMade;
         string objectName;
 
         public virtual string name
@@ -15,6 +17,8 @@ namespace UnityEngine
             get => objectName;
             set => objectName = value;
         }
+
+        public int GetInstanceID() => instanceID;
 
         /// <summary>Removes the object at the end of the frame.</summary>
         public static void Destroy(Object obj) => Host.destroyed.Add(obj);
