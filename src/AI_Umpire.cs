@@ -69,7 +69,7 @@ public class AI_Umpire : MonoBehaviour
 			{
 				anim.SetInteger("AnimToPlay", 0);
 				var playerToBallRotation = Quaternion.LookRotation(ball.transform.position - transform.position).eulerAngles;
-				// The facing is decided once a second and turned toward 5 degrees a frame below.
+				// The facing is decided here once a second; the umpire turns toward it 5 degrees a frame.
 				myNextRotation = Quaternion.Euler(playerToBallRotation); // in this way my character always looks at the ball
 			}
 			else
