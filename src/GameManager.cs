@@ -526,7 +526,7 @@ public class GameManager : MonoBehaviour
                                 }
                                 
                                 // Add new ones along the dragged path
-                                Vector3 prévious = playerTransform.position;
+                                Vector3 previous = playerTransform.position;
                                 AflPlayer objectScript = playerTransform.GetComponent<AflPlayer>();
                                 objectScript.playerPath = new List<Vector3>();
                                 
@@ -537,9 +537,9 @@ public class GameManager : MonoBehaviour
                                     // Keeps only points more than 4 units apart, which thins out
                                     // the drag samples; the first point is measured from the
                                     // player's own position.
-                                    if(Vector3.Distance(newPoint, prévious) > 4)
+                                    if(Vector3.Distance(newPoint, previous) > 4)
                                     {
-                                        prévious = newPoint;
+                                        previous = newPoint;
                                         objectScript.playerPath.Add(newPoint);
                                         GameObject identifier = GameObject.CreatePrimitive(PrimitiveType.Sphere);
                                         identifier.transform.localScale = new Vector3(.4f, .4f, .4f);
@@ -553,13 +553,13 @@ public class GameManager : MonoBehaviour
                                 
                                 // The end marker is placed at the release point of this frame's
                                 // raycast, not at the last sampled point.
-                                GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cylinder);
-                                cube.transform.localScale = new Vector3(1f, 0.2f, 1f);
-                                cube.transform.position = new Vector3(hit.point.x, .1f, hit.point.z);
-                                cube.tag = "playerPath";
-                                Renderer cubeRenderer = cube.GetComponent<Renderer>();
-                                cubeRenderer.material = Resources.Load("hometeammaterial", typeof(Material)) as Material;
-                                cube.transform.parent = playerTransform;
+                                GameObject endMarker = GameObject.CreatePrimitive(PrimitiveType.Cylinder);
+                                endMarker.transform.localScale = new Vector3(1f, 0.2f, 1f);
+                                endMarker.transform.position = new Vector3(hit.point.x, .1f, hit.point.z);
+                                endMarker.tag = "playerPath";
+                                Renderer endMarkerRenderer = endMarker.GetComponent<Renderer>();
+                                endMarkerRenderer.material = Resources.Load("hometeammaterial", typeof(Material)) as Material;
+                                endMarker.transform.parent = playerTransform;
                             }
 
                             playerToDrag = string.Empty;
@@ -995,18 +995,18 @@ public class GameManager : MonoBehaviour
 
     private void resetPlayers()
     {
-        GameObject[] allTeammates = GameObject.FindGameObjectsWithTag("teammate");
+        GameObject[] players = GameObject.FindGameObjectsWithTag("teammate");
             
-        foreach(GameObject teammate in allTeammates)
+        foreach(GameObject player in players)
         {
-            teammate.GetComponent<AflPlayer>().isJumping = false;
+            player.GetComponent<AflPlayer>().isJumping = false;
         }
 
-        allTeammates = GameObject.FindGameObjectsWithTag("opposition");
+        players = GameObject.FindGameObjectsWithTag("opposition");
             
-        foreach(GameObject teammate in allTeammates)
+        foreach(GameObject player in players)
         {
-            teammate.GetComponent<AflPlayer>().isJumping = false;
+            player.GetComponent<AflPlayer>().isJumping = false;
         }
     }
 
@@ -1014,16 +1014,16 @@ public class GameManager : MonoBehaviour
     {
         // The remainder is 0, 1 or 2, matching the three LeadChoice values, so the casts below
         // stay inside the enum.
-        int lastThreeChoices = CurrentTurnTotal % 3;
+        int turnInCycle = CurrentTurnTotal % 3;
 
         switch(aiLeadStrategy)
         {
             case AILeadStrategy.ForwardOnly:
-            defenderChoice = (LeadChoice)lastThreeChoices;
+            defenderChoice = (LeadChoice)turnInCycle;
             break;
             case AILeadStrategy.ReverseOnly:
             // Mirrors the cycle: remainder 0 gives Short, 1 gives Medium, 2 gives Long.
-            defenderChoice = (LeadChoice)(2 - lastThreeChoices);
+            defenderChoice = (LeadChoice)(2 - turnInCycle);
             break;
             case AILeadStrategy.PreviousOpponentChoice:
             if(previousForwardChoices.Count == 0)
@@ -1045,16 +1045,16 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                LeadChoice prévious = previousDefenderChoices[previousDefenderChoices.Count - 1];
-                if(lastThreeChoices == 0)
+                LeadChoice previous = previousDefenderChoices[previousDefenderChoices.Count - 1];
+                if(turnInCycle == 0)
                 {
-                    defenderChoice = prévious;
+                    defenderChoice = previous;
                 }
                 else
                 {
                     // Steps to the next lead and wraps with % 3, so Short (2) goes back to Long
                     // (0).
-                    defenderChoice = (LeadChoice)(((int)prévious + 1) % 3);
+                    defenderChoice = (LeadChoice)(((int)previous + 1) % 3);
                 }
             }
             break;
@@ -1065,14 +1065,14 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                LeadChoice prévious = previousDefenderChoices[previousDefenderChoices.Count - 1];
-                if(lastThreeChoices != 0)
+                LeadChoice previous = previousDefenderChoices[previousDefenderChoices.Count - 1];
+                if(turnInCycle != 0)
                 {
-                    defenderChoice = prévious;
+                    defenderChoice = previous;
                 }
                 else
                 {
-                    defenderChoice = (LeadChoice)(((int)prévious + 1) % 3);
+                    defenderChoice = (LeadChoice)(((int)previous + 1) % 3);
                 }
             }
             break;
