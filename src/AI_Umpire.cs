@@ -77,13 +77,12 @@ public class AI_Umpire : MonoBehaviour
                 anim.SetInteger("AnimToPlay", 1);
                 anim.SetInteger("SubAnimToPlay", 1);
                 // we have computed our target? then go there
-				var moveDistance = myNextTarget;
-				var playerToMyTargetRotation = Quaternion.LookRotation(moveDistance - transform.position).eulerAngles;
+				var playerToMyTargetRotation = Quaternion.LookRotation(myNextTarget - transform.position).eulerAngles;
 				myNextRotation = Quaternion.Euler(playerToMyTargetRotation);
 			}
 
 			nextUpdate = Time.time + timeBetweenDecisions;
 		}
-		transform.rotation = Quaternion.RotateTowards(transform.rotation, myNextRotation, (float)5);
+		transform.rotation = Quaternion.RotateTowards(transform.rotation, myNextRotation, 5f);
     }
 }

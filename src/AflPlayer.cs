@@ -507,8 +507,7 @@ public class AflPlayer : MonoBehaviour
                     }
                     else
                     {
-                        int rndInt = RandomInt(0, 5);
-                        anim.SetInteger("SubAnimToPlay", rndInt);
+                        anim.SetInteger("SubAnimToPlay", RandomInt(0, 5));
                     }
                     timeToChangeIdleAnimation = Time.time + RandomInt(3, 7); //change animation 3-7s      
                 }

@@ -109,7 +109,7 @@ public class BallState : MonoBehaviour
                     else if(!hasHitGround) {
                         thePlayer.gameManager.markPosition = markPosition;
                         // A set shot is allowed within 55 units of the team goal.
-                        thePlayer.gameManager.markPositionCloseEnoughSetShot = (Vector3.Distance(thePlayer.gameManager.markPosition ,thePlayer.GetComponent<AflPlayer>().teamGoal.transform.position) < 55);
+                        thePlayer.gameManager.markPositionCloseEnoughSetShot = (Vector3.Distance(thePlayer.gameManager.markPosition ,thePlayer.teamGoal.transform.position) < 55);
                         thePlayer.gameManager.gameState = GameManager.GameState.MarkTaken;
                     }
                 }

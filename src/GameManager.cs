@@ -155,7 +155,6 @@ public class GameManager : MonoBehaviour
 
         mainCam.transform.position = mainCamera_scoreboardPosition;
         mainCam.transform.rotation = Quaternion.Euler(mainCamera_scoreboardRotation);
-        Quaternion next = Quaternion.LookRotation(mainCamera_scoreboardRotation);
 
         nextCameraPosition = mainCamera_scoreboardPosition;
         nextCameraRotation = Quaternion.Euler(mainCamera_scoreboardRotation);
@@ -197,11 +196,8 @@ public class GameManager : MonoBehaviour
             Destroy(teammates[i]);
         }
 
-        int antiAliasing = 0;
-        int vSyncCount = 0;
-
-        QualitySettings.antiAliasing = antiAliasing;
-        QualitySettings.vSyncCount = vSyncCount;
+        QualitySettings.antiAliasing = 0;
+        QualitySettings.vSyncCount = 0;
         
         instructionHand = GameObject.Find("Rigged Hand");
         instructionHand.SetActive(false);
@@ -243,7 +239,7 @@ public class GameManager : MonoBehaviour
 
                 // Each score also uses up between 0.5 and 1.5 minutes of the quarter:
                 // RandomInt(30) / 30 lies in 0 to 1, so the total ranges from 0.5 to 1.5.
-                minutesElapsedInQuarter += ((float)RandomInt(30) / 30f) + 0.5f;
+                minutesElapsedInQuarter += (RandomInt(30) / 30f) + 0.5f;
                 
                 }
             else if ( scoreType.Contains("Behind"))
@@ -251,7 +247,7 @@ public class GameManager : MonoBehaviour
                     previousScoreIsAGoal = Assets.Scripts.General.EnumClass.GoalUmpireSignal.Behind;
                     teammateBehinds++;
 
-                minutesElapsedInQuarter += ((float)RandomInt(30) / 30f) + 0.5f;
+                minutesElapsedInQuarter += (RandomInt(30) / 30f) + 0.5f;
                 
                 }
             else
@@ -330,13 +326,13 @@ public class GameManager : MonoBehaviour
                     {
                         goalsInARow = -1;
                     }
-                    minutesElapsedInQuarter += ((float)RandomInt(30) / 30f) + 0.5f;
+                    minutesElapsedInQuarter += (RandomInt(30) / 30f) + 0.5f;
                 }
 
                 if (scoreType == 4) // Score a Behind
                 {
                     oppositionBehinds++;
-                    minutesElapsedInQuarter += ((float)RandomInt(30) / 30f) + 0.5f;
+                    minutesElapsedInQuarter += (RandomInt(30) / 30f) + 0.5f;
                 }
             }
 
@@ -901,7 +897,6 @@ public class GameManager : MonoBehaviour
             }
             else if(Input.GetMouseButtonUp(0))
             {
-                float endTime = Time.time;
                 Vector2 endPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
                
                 Vector2 dirVector = endPos - startKickGoalPos;
