@@ -163,26 +163,25 @@ public class ScoreboardScript : MonoBehaviour {
 
 			// Any time value other than the first three quarters counts as 4, which also selects
 			// the menu text below.
-			int x = 4;
+			int quarter = 4;
 			if (this.gameManager.gameTime == GameManager.GameTime.FirstQuarter) {
-				x = 1;
+				quarter = 1;
 			} else if (this.gameManager.gameTime == GameManager.GameTime.SecondQuarter) {
-				x = 2;
+				quarter = 2;
 			} else if (this.gameManager.gameTime == GameManager.GameTime.ThirdQuarter) {
-				x = 3;
+				quarter = 3;
 			}
 
 			// The quarter times all the counts (3 goals and 2 behinds in the second quarter give
 			// 2 * 5 = 10); the digits redraw when it or the quarter changes.
-			int gameTotal = x * (this.gameManager.teammateGoals + this.gameManager.teammateBehinds + this.gameManager.oppositionGoals + this.gameManager.oppositionBehinds);
+			int gameTotal = quarter * (this.gameManager.teammateGoals + this.gameManager.teammateBehinds + this.gameManager.oppositionGoals + this.gameManager.oppositionBehinds);
 
 			if (gameTotal != prevGameTotal || this.gameManager.gameTime != prevGameTime) {
 				prevGameTotal = gameTotal;
 				prevGameTime = this.gameManager.gameTime;
 
-				// Time value 0 is the pre-game layout: text panels 1 and 2, quarter 1, all counts
-				// zero.
-				if ((int)this.gameManager.gameTime == 0) {
+				// Pregame is the pre-game layout: text panels 1 and 2, quarter 1, all counts zero.
+				if (this.gameManager.gameTime == GameManager.GameTime.Pregame) {
 					this.preGame = true;
 					this.ScoreboardTextPanel1.SetActive(true);
 					this.ScoreboardTextPanel2.SetActive(true);
@@ -253,13 +252,13 @@ public class ScoreboardScript : MonoBehaviour {
 					// FindGameObjectsWithTag returns only active objects, so this must run while
 					// the tagged objects are still active; after this they cannot be found again
 					// by tag.
-					GameObject[] disable1 = GameObject.FindGameObjectsWithTag("scoreboard");
-					foreach (GameObject o in disable1) {
+					GameObject[] scoreboardObjects = GameObject.FindGameObjectsWithTag("scoreboard");
+					foreach (GameObject o in scoreboardObjects) {
 						o.SetActive(false);
 					}
 					
-					GameObject[] disable2 = GameObject.FindGameObjectsWithTag("screenScoreboard");
-					foreach (GameObject o in disable2) {
+					GameObject[] screenScoreboardObjects = GameObject.FindGameObjectsWithTag("screenScoreboard");
+					foreach (GameObject o in screenScoreboardObjects) {
 						o.SetActive(false);
 					}
 				}
@@ -272,7 +271,7 @@ public class ScoreboardScript : MonoBehaviour {
 					this.ScoreboardTextPanel4.SetActive(true);
 					// Quarter value 4 shows the menu text; the first three quarters show the play
 					// text.
-					if (x == 4) {
+					if (quarter == 4) {
 						this.ScoreboardTextPanel4.GetComponent<Renderer>().material.mainTexture = this.Letter_Menu;
 					} else {
 						this.ScoreboardTextPanel4.GetComponent<Renderer>().material.mainTexture = this.Letter_PLAY;
@@ -280,9 +279,9 @@ public class ScoreboardScript : MonoBehaviour {
 					
 					this.Score_Q1.SetActive(true);
 					this.Score_Q2.SetActive(true);
-					// x is always 1 to 4 here, a valid digit index.
-					this.Score_Q2.GetComponent<Renderer>().material.mainTexture = this.number_textures[x];
-					this.ScreenScore_Q2.GetComponent<Renderer>().material.mainTexture = this.number_textures[x];
+					// quarter is always 1 to 4 here, a valid digit index.
+					this.Score_Q2.GetComponent<Renderer>().material.mainTexture = this.number_textures[quarter];
+					this.ScreenScore_Q2.GetComponent<Renderer>().material.mainTexture = this.number_textures[quarter];
 					this.Score_Away.SetActive(true);
 					this.Score_Home.SetActive(true);
 					this.Score_G.SetActive(true);
@@ -423,27 +422,27 @@ public class ScoreboardScript : MonoBehaviour {
 			// on transitions, not every tick.
 			if (this.prevGameState != this.gameManager.gameState) {
 				// The menu state hides the whole on-screen board; any other state shows it.
-				bool gameOver = this.gameManager.gameState == GameManager.GameState.GameMenu;
+				bool inMenu = this.gameManager.gameState == GameManager.GameState.GameMenu;
 				this.prevGameState = this.gameManager.gameState;
-				this.ScreenScore_Q1.SetActive(!gameOver);
-				this.ScreenScore_Q2.SetActive(!gameOver);
-				this.ScreenScore_Away.SetActive(!gameOver);
-				this.ScreenScore_Home.SetActive(!gameOver);
-				this.ScreenScore_G.SetActive(!gameOver);
-				this.ScreenScore_B.SetActive(!gameOver);
-				this.ScreenScore_S.SetActive(!gameOver);
+				this.ScreenScore_Q1.SetActive(!inMenu);
+				this.ScreenScore_Q2.SetActive(!inMenu);
+				this.ScreenScore_Away.SetActive(!inMenu);
+				this.ScreenScore_Home.SetActive(!inMenu);
+				this.ScreenScore_G.SetActive(!inMenu);
+				this.ScreenScore_B.SetActive(!inMenu);
+				this.ScreenScore_S.SetActive(!inMenu);
 				// Only the always-visible units digits are toggled here; leading digits keep the
 				// visibility the score branch gave them.
-				this.ScreenScore_Home_G2.SetActive(!gameOver);
-				this.ScreenScore_Home_B2.SetActive(!gameOver);
-				this.ScreenScore_Home_S3.SetActive(!gameOver);
-				this.ScreenScore_Away_G2.SetActive(!gameOver);
-				this.ScreenScore_Away_B2.SetActive(!gameOver);
-				this.ScreenScore_Away_S3.SetActive(!gameOver);
+				this.ScreenScore_Home_G2.SetActive(!inMenu);
+				this.ScreenScore_Home_B2.SetActive(!inMenu);
+				this.ScreenScore_Home_S3.SetActive(!inMenu);
+				this.ScreenScore_Away_G2.SetActive(!inMenu);
+				this.ScreenScore_Away_B2.SetActive(!inMenu);
+				this.ScreenScore_Away_S3.SetActive(!inMenu);
 
-				this.ScreenScoreboardBackground.SetActive(!gameOver);
-				this.ScreenScoreboardClock.SetActive(!gameOver);
-				this.ScreenScoreboardClockTime.SetActive(!gameOver);
+				this.ScreenScoreboardBackground.SetActive(!inMenu);
+				this.ScreenScoreboardClock.SetActive(!inMenu);
+				this.ScreenScoreboardClockTime.SetActive(!inMenu);
 
 				// Six degrees per minute, negated so the hand turns clockwise. Example: 10 minutes
 				// into a quarter gives -60 degrees.
