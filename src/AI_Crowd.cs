@@ -1,4 +1,5 @@
 using UnityEngine;
+using Assets.Scripts.General;
 using GoalUmpireSignal = Assets.Scripts.General.EnumClass.GoalUmpireSignal;
 
 /// <summary>
@@ -56,13 +57,13 @@ public class AI_Crowd : MonoBehaviour
                 {
                     // Float-free int Range excludes the max: goals give 0 to 2 for the home crowd
                     // and 3 to 5 for the away crowd.
-                    anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? UnityEngine.Random.Range(0, 3) : 3);
+                    anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? UnityEngine.Random.Range(0, 3) : (int)EnumClass.SubAnimToPlayCelebration.Upset);
                 }
                 else
                 {
-                    anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? UnityEngine.Random.Range(3, 6) : 0);
+                    anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? UnityEngine.Random.Range(3, 6) : (int)EnumClass.SubAnimToPlayCelebration.Happy);
                 }
-                anim.SetInteger("AnimToPlay", 6);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Celebration);
                 // Returns early so the animation isn't reset to 0 below and the crowd keeps
                 // celebrating.
                 return;
@@ -83,7 +84,7 @@ public class AI_Crowd : MonoBehaviour
                         myNextTarget = startingPosition;
                     }
                 }
-                anim.SetInteger("AnimToPlay", 0);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
             }
 
             //stagger nextUpdate of decision making
@@ -94,7 +95,7 @@ public class AI_Crowd : MonoBehaviour
 
         
         // Runs every frame outside GoalKicked, overriding any other AnimToPlay.
-        anim.SetInteger("AnimToPlay", 0); //skip walking
+        anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle); //skip walking
 
         //set rotation
         Vector3 lookAtPosition = ((gameManager.gameState == GameManager.GameState.GoalShot || gameManager.gameState == GameManager.GameState.GoalShotReady) ? new Vector3(ball.transform.position.x, 2, ball.transform.position.z) : lookAtPositionStraight);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Assets.Scripts.General;
 
 public class AI_Umpire : MonoBehaviour
 {
@@ -42,8 +43,8 @@ public class AI_Umpire : MonoBehaviour
 			{
 				// AFTER GOAL KICK, return to starting position
 				myNextTarget = startingPosition;
-				anim.SetInteger("AnimToPlay", 1);
-                anim.SetInteger("SubAnimToPlay", 0);
+				anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Moving);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMoving.Running);
 				// Returning here skips the nextUpdate reset at the end, so while the goal is
 				// kicked this branch runs every frame.
 				return;
@@ -67,15 +68,15 @@ public class AI_Umpire : MonoBehaviour
 
             if (IAmInPosition)
 			{
-				anim.SetInteger("AnimToPlay", 0);
+				anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
 				var playerToBallRotation = Quaternion.LookRotation(ball.transform.position - transform.position).eulerAngles;
 				// The facing is decided here once a second; the umpire turns toward it 5 degrees a frame.
 				myNextRotation = Quaternion.Euler(playerToBallRotation); // in this way my character always looks at the ball
 			}
 			else
 			{
-                anim.SetInteger("AnimToPlay", 1);
-                anim.SetInteger("SubAnimToPlay", 1);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Moving);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMoving.Walking);
                 // we have computed our target? then go there
 				var playerToMyTargetRotation = Quaternion.LookRotation(myNextTarget - transform.position).eulerAngles;
 				myNextRotation = Quaternion.Euler(playerToMyTargetRotation);

@@ -230,7 +230,7 @@ public class AflPlayer : MonoBehaviour
             if (Time.time > timetoBumpedEnd)
             {
                 transform.position = new Vector3(transform.position.x, .01f, transform.position.z);
-                anim.SetInteger("AnimToPlay", 0);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
                 isBumped = false;
                 decisionType = DecisionType.Idle;
                 timetoBumpedEnd = 0;
@@ -242,8 +242,8 @@ public class AflPlayer : MonoBehaviour
             if (Time.time > timeToJumpEnd)
             {
                 isJumping = false;
-                anim.SetInteger("AnimToPlay", 1);
-                anim.SetInteger("SubAnimToPlay", 1);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Moving);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMoving.Walking);
                 isRunningMark = false;
                 putArmsOut = false;
 
@@ -303,8 +303,8 @@ public class AflPlayer : MonoBehaviour
 
                 isFirstDecisionAfterMark = true;
 
-                anim.SetInteger("SubAnimToPlay", 0);
-                anim.SetInteger("AnimToPlay", 0);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.NormalIdle);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
 
                 decisionType = DecisionType.Idle;
                 animationDecision = AnimationDecision.None;
@@ -313,12 +313,12 @@ public class AflPlayer : MonoBehaviour
                 if (ballState.playerWithBallName == name)
                 {
                     newRotation = Quaternion.LookRotation(teamGoal.transform.position - transform.position).eulerAngles; //look at the goal
-                    anim.SetInteger("SubAnimToPlay", 6); //animation where the player holds the ball at the ready with both arms
+                    anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.StillIdle); //animation where the player holds the ball at the ready with both arms
                 }
                 else
                 {
-                    anim.SetInteger("AnimToPlay", 0);
-                    anim.SetInteger("SubAnimToPlay", 0);
+                    anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
+                    anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.NormalIdle);
                 }
                 break;
             case GameManager.GameState.GoalKicked:
@@ -327,23 +327,23 @@ public class AflPlayer : MonoBehaviour
                 // for the scoring side and a dejected one for the other.
                 if (firstReactionAfterGoalKick)
                 {
-                    anim.SetInteger("SubAnimToPlay", 0);
-                    anim.SetInteger("AnimToPlay", 0);
+                    anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.NormalIdle);
+                    anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
                     firstReactionAfterGoalKick = false;
                 }
                 else
                 {
-                    anim.SetInteger("AnimToPlay", 6); // game excited animation (toggle while point awarded)
+                    anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Celebration); // game excited animation (toggle while point awarded)
                                                       //go, goal
                     if (tag == "teammate")
                     {
                         // Goal picks sub-animations 0 to 2 for teammates and 3 to 5 for
                         // opposition; a behind gives 3 and 0.
-                        anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? RandomInt(0, 2) : 3);
+                        anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? RandomInt(0, 2) : (int)EnumClass.SubAnimToPlayCelebration.Upset);
                     }
                     else
                     {
-                        anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? RandomInt(3, 5) : 0);
+                        anim.SetInteger("SubAnimToPlay", gameManager.previousScoreIsAGoal == GoalUmpireSignal.Goal ? RandomInt(3, 5) : (int)EnumClass.SubAnimToPlayCelebration.Happy);
                     }
                 }
                 break;
@@ -469,8 +469,8 @@ public class AflPlayer : MonoBehaviour
                     {
                         if (animationDecision == AnimationDecision.IdleAfterKick)
                         {
-                            anim.SetInteger("SubAnimToPlay", 0);
-                            anim.SetInteger("AnimToPlay", 0);
+                            anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.NormalIdle);
+                            anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
                             decisionType = DecisionType.Idle;
                             animationDecision = AnimationDecision.None;
                         }
@@ -488,22 +488,22 @@ public class AflPlayer : MonoBehaviour
             {
                 if (animationDecision == AnimationDecision.IdleForContest)
                 {
-                    anim.SetInteger("AnimToPlay", 0);
-                    anim.SetInteger("SubAnimToPlay", 1); //holding ball behind back
+                    anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
+                    anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.IdleWaitingForContest); //holding ball behind back
 
                 }
                 else
                 {
                     if (timeToChangeIdleAnimation == 0)
                     {
-                        anim.SetInteger("AnimToPlay", 0);
-                        anim.SetInteger("SubAnimToPlay", 0);
+                        anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
+                        anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.NormalIdle);
                     }
 
                     if (ballState.playerWithBallName == name)
                     {
                         newRotation = Quaternion.LookRotation(teamGoal.transform.position - transform.position).eulerAngles; //look at the goal
-                        anim.SetInteger("SubAnimToPlay", 6); //holding ball
+                        anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.StillIdle); //holding ball
                     }
                     else
                     {
@@ -539,14 +539,14 @@ public class AflPlayer : MonoBehaviour
 
         if (animationDecision == AnimationDecision.IdleWatching)
         {
-            anim.SetInteger("AnimToPlay", 0);
-            anim.SetInteger("SubAnimToPlay", 1);
+            anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Idle);
+            anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayIdle.IdleWaitingForContest);
         }
 
         if ((decisionType == DecisionType.Run))
         {
-            anim.SetInteger("SubAnimToPlay", 0);
-            anim.SetInteger("AnimToPlay", 1);
+            anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMoving.Running);
+            anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Moving);
 
             if (!isJumping)
             {                
@@ -558,15 +558,15 @@ public class AflPlayer : MonoBehaviour
         }
         else if (decisionType == DecisionType.Jump)
         {
-            anim.SetInteger("AnimToPlay", 2);
+            anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Marking);
 
             if (animationDecision == AnimationDecision.JumpMarkHigh)
             {
-                anim.SetInteger("SubAnimToPlay", 0);  //high mark
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMarking.High);  //high mark
             }
             else if (animationDecision == AnimationDecision.JumpMarkStraight)
             {
-                anim.SetInteger("SubAnimToPlay", 1);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMarking.Straight);
                 if (previousDecisionType == DecisionType.Idle)
                 {
                     // Both branches move at half speed whatever the previous decision.
@@ -579,7 +579,7 @@ public class AflPlayer : MonoBehaviour
             }
             else
             {
-                anim.SetInteger("SubAnimToPlay", 4); // running mark
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMarking.RunningMark); // running mark
                 isRunningMark = true;
                 putArmsOut = true; //used in late update
                 transform.Translate(Vector3.forward * Time.deltaTime * maxSpeed * .8f);
@@ -616,19 +616,19 @@ public class AflPlayer : MonoBehaviour
             if (gameManager.gameState == GameManager.GameState.GoalShotReady) //extra strong kick for shot at goal
             {
                 howStrongKick = .5f;
-                anim.SetInteger("SubAnimToPlay", 1);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayKicking.SetGoal);
             }
             else if (myNextTarget.z < .200) //goal shot
             {
                 howStrongKick = .5f;
-                anim.SetInteger("SubAnimToPlay", 1);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayKicking.SetGoal);
             }            
             else
             {
-                anim.SetInteger("SubAnimToPlay", 0);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayKicking.SetPass);
             }
 
-            anim.SetInteger("AnimToPlay", 5);
+            anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Kicking);
 
             ballPass.targetPosition = myNextTarget;
             ballPass.Projectile = ball.transform;
@@ -650,8 +650,8 @@ public class AflPlayer : MonoBehaviour
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(newRotation), 5f);
             }
 
-            anim.SetInteger("AnimToPlay", 1);
-            anim.SetInteger("SubAnimToPlay", 1);
+            anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Moving);
+            anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayMoving.Walking);
         }
 
     }
@@ -688,8 +688,8 @@ public class AflPlayer : MonoBehaviour
             {
                 isBumped = true;
                 decisionType = DecisionType.Bump;
-                anim.SetInteger("AnimToPlay", 3);
-                anim.SetInteger("SubAnimToPlay", 0);
+                anim.SetInteger("AnimToPlay", (int)EnumClass.AnimToPlay.Bumped);
+                anim.SetInteger("SubAnimToPlay", (int)EnumClass.SubAnimToPlayBumping.HalfBumped);
 
                 // Only the first contact starts the .2s bump; further triggers during it don't
                 // extend it.
