@@ -672,8 +672,8 @@ public class GameManager : MonoBehaviour
                     if(!hideInstructions)
                     {
                         instructionCube.SetActive(true);
-                        Quaternion endQuat = Quaternion.Euler(new Vector3(0, 0, 0));
-                        instructionCube.transform.localPosition = Vector3.Lerp(instructionCube.transform.localPosition, new Vector3(0, 0, 0), 4f * Time.deltaTime);
+                        Quaternion endQuat = Quaternion.Euler(Vector3.zero);
+                        instructionCube.transform.localPosition = Vector3.Lerp(instructionCube.transform.localPosition, Vector3.zero, 4f * Time.deltaTime);
                         instructionCube.transform.rotation = Quaternion.Lerp(instructionCube.transform.rotation, endQuat, Time.deltaTime * 4);
                     }
                     else

@@ -28,7 +28,7 @@ public class playerCollision : MonoBehaviour
             Rigidbody otherPersonsBody = other.GetComponent<Rigidbody>();
             float otherPersonsBodySpeed = otherPersonsBody.velocity.magnitude;
 
-            myBody.velocity = new Vector3(0, 0, 0);
+            myBody.velocity = Vector3.zero;
         }
     }
 }
