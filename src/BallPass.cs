@@ -84,7 +84,6 @@ public class BallPass : MonoBehaviour
         flightDuration = goingUpTime * 2;
 
         //jumping height calculation
-        Vector3 jumpingHeightDist = (targetPosition - transform.position).normalized * 2.4f;
         // Time to fall from the peak to 2.4 (jumping reach); 1.8 (stretch) and 1.2 (low) below
         // work the same way. A height the ball never reaches takes the peak's time and point.
         float highMarkgoingdownttime = Mathf.Sqrt(Mathf.Max(0f, (2 * (maxBallHeight - 2.4f)) / gravity));
